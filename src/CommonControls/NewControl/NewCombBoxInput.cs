@@ -1,0 +1,102 @@
+using System.Windows.Forms;
+using System.Data;
+using DALROTIA.CommonControl;
+
+namespace DALROTIA.CommonControls.NewControl
+{
+    /// <summary>
+    /// 功能：自定义组合框的增强型类
+    /// </summary>
+    public class NewCombBoxInput : ComboBoxInput
+    {
+        public NewCombBoxInput()
+        {
+            // The key value is compared with ShowFormKeyValue on every key press; 120 is the
+            // default and the doc comment gives it as F9.
+            this.KeyDown += new KeyEventHandler(Combox_KeyDown);//为自定义的组合框添加按键事件
+        }
+
+        //记录启用窗口的资料
+        private int showformkeyvalue = 120;
+        /// <summary>
+        /// 获取或设置打开窗体的快捷键
+        /// 默认为F9
+        /// </summary>
+        public int ShowFormKeyValue
+        {
+            get { return showformkeyvalue; }
+            set { showformkeyvalue = value; }
+        }
+        
+        //自定义组合框的按键事件方法
+        private void Combox_KeyDown(object sender, KeyEventArgs e)
+        {
+            //判断输入的是否为启动选项窗体
+            if (e.KeyValue == showformkeyvalue)
+            {
+                showdialog();
+            }
+
+            //如果按回车则模行按下TAB键
+            if (e.KeyValue == 13)
+            {
+                // Enter moves focus on like Tab; SendWait blocks until the key has been processed.
+                SendKeys.SendWait("{TAB}");
+            }
+        }
+        
+        /// <summary>
+        /// 打开选择窗体
+        /// </summary>
+        public void ShowSelectedForm()
+        {
+            showdialog();
+        }
+
+        /// <summary>
+        /// 打开一个可以搜索输入内容的窗体
+        /// </summary>
+        private void showdialog()
+        {
+            //初始化数据资料
+            DataView dv = new DataView();
+            // DataSource must already be a DataView; any other binding makes this cast throw
+            // before the dialog opens.
+            dv = (DataView)this.DataSource;
+
+            // A filter of "like '%'" matches every row, so the dialog starts with the full list;
+            // it is set again after the dialog closes so the bound list is left unfiltered.
+            dv.RowFilter = DisplayMember + " like '%'";
+
+            //定义用来装你需要声明的数据
+            System.Collections.ArrayList arr = new System.Collections.ArrayList();
+            for (int i = 0; i < dv.Count; i++)
+            {
+                arr.Add(dv[i][DisplayMember].ToString());
+            }
+
+            //定义窗体打开位置
+            Combind_Form combwindow = new Combind_Form(dv);
+            // Screen position of this control minus that of the form gives an offset relative to
+            // the form, shifted down by Height so the dialog opens just below the box.
+            System.Drawing.Point location = new System.Drawing.Point(this.PointToScreen(this.Location).X - this.FindForm().PointToScreen(this.Location).X, this.PointToScreen(this.Location).Y - this.FindForm().PointToScreen(this.Location).Y + this.Height);
+            
+            combwindow.Location = location;
+            combwindow.myWidth = DropDownWidth;
+            combwindow.DisplayMember = DisplayMember;
+            combwindow.ValueMember = ValueMember;
+            // The search box is 14 pixels narrower than the combo box.
+            combwindow.TextBoxWidth = this.Width - 14;
+            combwindow.textBox1.Height = 18;
+
+            // Modal: the lines below run only after the dialog has closed.
+            combwindow.ShowDialog();
+            dv.RowFilter = DisplayMember + " like '%'";
+
+            //把当前选择赋给自定义组合框
+            this.SelectedValue = combwindow.SelectedValue;
+
+            combwindow.Dispose();
+        }
+    }
+}

@@ -1,0 +1,119 @@
+using System;
+using System.Windows.Forms;
+using System.ComponentModel;
+
+namespace DALROTIA.CommonControls
+{
+	/// <summary>
+	/// 整型文本框
+	/// </summary>
+	public class TextBoxInteger : DALROTIA.CommonControls.TextBoxNumerical
+	{
+		/// <summary>
+		/// Up to nine digits keeps any match within Int32 range; "-" alone and an empty string also
+		/// match.
+		/// </summary>
+		private const string REGEX_STRING = @"^-?[0-9]{0,9}$";
+		private bool isControl;
+		private System.ComponentModel.IContainer components;
+
+		public TextBoxInteger()
+		{
+			InitializeComponent();
+			maxVal = (decimal)Int32.MaxValue;
+
+			this.KeyDown +=new KeyEventHandler(TextBoxInteger_KeyDown);
+			this.KeyPress +=new KeyPressEventHandler(TextBoxInteger_KeyPress);
+		}
+
+		protected override string GetRegexString()
+		{
+			return REGEX_STRING;
+		}
+		#region keydown
+		private void TextBoxInteger_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			if(!isControl)
+			{
+				int i = (int)e.KeyChar;
+				if( i == 8 )
+				{// back space
+					return;
+				}//BackSpace   
+
+				// A non-digit is blocked, except a minus sign typed into an empty box.
+				if(!(e.KeyChar>=Char.Parse("0")
+					&&e.KeyChar<=Char.Parse("9")))
+				{
+					if(this.Text.Length==0)
+					{
+						if(e.KeyChar==Char.Parse("-"))
+						{
+							return;
+						}
+					}
+					e.Handled = true;
+				}
+			}
+			else
+			{
+				// The first key press after Ctrl goes through unchecked and clears the flag.
+				isControl	=	false;
+			}
+		}
+
+		private void TextBoxInteger_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+		{
+			if(!e.Control)
+			{
+				int i = (int)e.KeyValue;
+				if( i == 8 )
+				{
+					return;
+				}//BackSpace
+
+				
+				// Handled on KeyDown does not stop KeyPress, so this check does not affect
+				// character input.
+				if(e.KeyValue<30||i>39||e.Control)
+					e.Handled = true;
+			}
+			else
+			{
+				isControl = true;
+			}
+		}
+		#endregion
+
+		protected override void OnLostFocus(EventArgs e)
+		{
+			if(this.Text=="")
+				return;
+			try
+			{
+				// Conversion is used only as a check; if it fails, focus is pulled back to keep
+				// the user here until the text fits an Int32.
+				Convert.ToInt32(this.Text);
+			}
+			catch
+			{
+				this.Focus();
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if(disposing && components != null)
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			components = new System.ComponentModel.Container();
+		}
+
+	}
+}
