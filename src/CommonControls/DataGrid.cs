@@ -34,6 +34,11 @@ namespace DALROTIA.CommonControls
 		/// boolean in that column.
 		/// </summary>
 		private int columnIndexForCheckBox=-1;
+		/// <summary>
+		/// Set while DataGrid_DataSourceChanged runs: Mono raises DataSourceChanged again from
+		/// inside TableStyles.Add, and that nested call must do nothing.
+		/// </summary>
+		private bool _inDataSourceChanged;
 		
 		public DataGrid()
 		{
@@ -153,6 +158,11 @@ namespace DALROTIA.CommonControls
 		//改变数据源事事件
 		private void DataGrid_DataSourceChanged(object sender,EventArgs e)
 		{
+			if(this._inDataSourceChanged)
+			{
+				return;
+			}
+			this._inDataSourceChanged=true;
 			// A null source skips style generation, but the copy loop at the end still runs.
 			if(this.DataSource!=null)
 			{
@@ -282,6 +292,7 @@ namespace DALROTIA.CommonControls
 			{
 				CopyFormatsToTableStyle(dts);
 			}
+			this._inDataSourceChanged=false;
 		}
 
 		/// <summary>
@@ -631,6 +642,19 @@ namespace DALROTIA.CommonControls
 					dv[this.CurrentRowIndex].Row.Delete();
 				}
 			}
+		}
+		/// <summary>
+		/// Mono's grid takes Delete as a dialog key, from itself or its cell text box, and deletes
+		/// the selected rows without asking; with AllowKeyDelete the key raises KeyDown instead.
+		/// </summary>
+		protected override bool ProcessDialogKey(Keys keyData)
+		{
+			if(_AllowKeyDelete&&keyData==Keys.Delete)
+			{
+				this.OnKeyDown(new KeyEventArgs(keyData));
+				return true;
+			}
+			return base.ProcessDialogKey(keyData);
 		}
 		//Delete键删除记录
 		private void DeleteKey_KeyDown(object sender, KeyEventArgs e)

@@ -451,8 +451,9 @@ namespace DALROTIA.CommonControls
 		{
 			if (!isBindDataCorrent) return;      //如果數據綁定不正確,則不允許做任何操作,解決無數據源時崩潰
 			// When focus moves from the box into the list, this handler fires. Returning here
-			// keeps the list open.
-			if (myListView.Focused) return;      //添加了容器型組件==>父容器獲取了該組件的離開焦點事件
+			// keeps the list open. Mono raises Leave before the focus moves, when the form's
+			// ActiveControl is already the new control, so the list's own Leave is not checked.
+			if (sender == this && (myListView.Focused || this.FindForm().ActiveControl == myListView)) return;      //添加了容器型組件==>父容器獲取了該組件的離開焦點事件
 			            //mouseDown事件導致該事件出發,而父容器並沒有焦點,所以導致下拉按鈕重新賦予了Lightgray(解決)
 			myLabel.BackColor = System.Drawing.Color.LightGray;     //用戶已下拉過,收起下拉列表顯示
 			myLabel.ForeColor = System.Drawing.Color.Black;

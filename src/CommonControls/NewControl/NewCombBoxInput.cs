@@ -40,8 +40,9 @@ namespace DALROTIA.CommonControls.NewControl
             //如果按回车则模行按下TAB键
             if (e.KeyValue == 13)
             {
-                // Enter moves focus on like Tab; SendWait blocks until the key has been processed.
-                SendKeys.SendWait("{TAB}");
+                // Enter moves focus on like Tab. A Tab sent by SendKeys is not handled as a dialog
+                // key under Mono, so the next control is selected directly.
+                this.FindForm().SelectNextControl(this, true, true, true, true);
             }
         }
         
