@@ -131,10 +131,10 @@ namespace DALROTIA.CommonControls
         }
         private void listBox1_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 13) //Return Key
+            if (e.KeyValue == 13 && listBox1.SelectedIndex != -1) //Return Key
             {
                 // List index equals view row index because the list is always rebuilt from the
-                // same filtered view.
+                // same filtered view. With no entry selected, Enter picks nothing.
                 SelectedValue = mydv[listBox1.SelectedIndex][valuemember].ToString();
                 this.Close();
             }
@@ -166,6 +166,7 @@ namespace DALROTIA.CommonControls
         }
         private void listBox1_DoubleClick(object sender, EventArgs e)
         {
+            if (listBox1.SelectedIndex == -1) return;
             SelectedValue = mydv[listBox1.SelectedIndex][valuemember].ToString();
             this.Close();
         }

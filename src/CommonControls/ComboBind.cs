@@ -110,6 +110,8 @@ namespace DALROTIA.CommonControls
             }
             set
             {
+                if (_dataViewOfDataSource != null)
+                    _dataViewOfDataSource.ListChanged -= new ListChangedEventHandler(comdv_ListChanged);
                 _dataViewOfDataSource = value;
                 comboBox.DataSource = value;
 
@@ -290,8 +292,8 @@ namespace DALROTIA.CommonControls
                         comboBox.SelectedValue = null;
                         this.comboBox.Text = "";
                     }
+                    onChange = false;
                 }
-                onChange = false;
             }
             // TextValueChanged is raised for every edit, even when no source is bound.
             if (TextValueChanged != null)

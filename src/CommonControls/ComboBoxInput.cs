@@ -125,6 +125,7 @@ namespace DALROTIA.CommonControls
             if (myObj == null)
             {
                 Items.Clear();
+                if (mydv != null) mydv.ListChanged -= new ListChangedEventHandler(mydv_ListChanged);
                 mydt = null;
                 mydv = null;
             }
@@ -225,6 +226,7 @@ namespace DALROTIA.CommonControls
                 if (ddWidth < itemX) ddWidth = itemX;
             }
 
+            mygraph.Dispose();
             this.DropDownWidth = ddWidth;
         }
 
@@ -257,6 +259,7 @@ namespace DALROTIA.CommonControls
                 {
                     components.Dispose();
                 }
+                if (mydv != null) mydv.ListChanged -= new ListChangedEventHandler(mydv_ListChanged);
             }
             base.Dispose(disposing);
         }

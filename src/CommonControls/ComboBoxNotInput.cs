@@ -147,6 +147,7 @@ namespace DALROTIA.CommonControls
             if (myObj == null)
             {
                 Items.Clear();
+                if (mydv != null) mydv.ListChanged -= new ListChangedEventHandler(mydv_ListChanged);
                 mydt = null;
                 mydv = null;
                 myDisplay = "";
@@ -198,11 +199,12 @@ namespace DALROTIA.CommonControls
         {
             // 由于内容中可能有两字节的字符，所以此处不能直接用字符长度计算
             int maxItemLength = -1;
-            // Scans every table row, including rows the view filter hides. Characters above 127
-            // count 2 units and others 1, starting from -1. "AB" plus two such characters gives
-            // -1+1+1+2+2 = 5 units.
+            // Scans every table row but deleted ones, including rows the view filter hides.
+            // Characters above 127 count 2 units and others 1, starting from -1. "AB" plus two
+            // such characters gives -1+1+1+2+2 = 5 units.
             for (int i = 0; i < mydt.Rows.Count; i++)
             {
+                if (mydt.Rows[i].RowState == DataRowState.Deleted) continue;
                 char[] allChars = mydt.Rows[i][myDisplay].ToString().ToCharArray();
                 int itemLength = -1;
                 foreach (char c in allChars)
@@ -306,6 +308,7 @@ namespace DALROTIA.CommonControls
                 {
                     components.Dispose();
                 }
+                if (mydv != null) mydv.ListChanged -= new ListChangedEventHandler(mydv_ListChanged);
             }
             base.Dispose(disposing);
         }

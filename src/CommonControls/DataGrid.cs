@@ -146,7 +146,7 @@ namespace DALROTIA.CommonControls
 			{
 				CopyFormatsToTableStyle(dts);
 			}
-
+			base.OnStyleChanged(e);
 		}
 		private void DataGrid_StyleChanged(object sender,EventArgs e)
 		{
@@ -216,6 +216,7 @@ namespace DALROTIA.CommonControls
 								
 								newGridTable.GridColumnStyles.Add(boolCol);
 							}
+							g.Dispose();
 							// The grid is set here so that the copy loop at the end can read
 							// formats through the style.
 							newGridTable.DataGrid = this;
@@ -248,6 +249,7 @@ namespace DALROTIA.CommonControls
 									boolCol.HeaderText = newTable1.Columns[i].ColumnName;
 									newGridTable.GridColumnStyles.Add(boolCol);
 								}
+								g1.Dispose();
 								newGridTable.DataGrid = this;
 								this.TableStyles.Add(newGridTable);
 							}
@@ -279,6 +281,7 @@ namespace DALROTIA.CommonControls
 									boolCol.HeaderText = newTable2.Columns[i].ColumnName;
 									newGridTable.GridColumnStyles.Add(boolCol);
 								}
+								g2.Dispose();
 								newGridTable.DataGrid = this;
 								this.TableStyles.Add(newGridTable);
 							}
@@ -589,6 +592,7 @@ namespace DALROTIA.CommonControls
 		{
 			if(_AllowKeyDelete)
 			{
+				this.KeyDown -= new KeyEventHandler(DeleteKey_KeyDown);
 				this.KeyDown += new KeyEventHandler(DeleteKey_KeyDown);
 			}
 			else
@@ -746,7 +750,7 @@ namespace DALROTIA.CommonControls
 			}
 			//右击菜单的代码结束
 			//点击修改checkbox的代码段开始
-			if(this.columnIndexForCheckBox>=0&&dv!=null)
+			if(this.columnIndexForCheckBox>=0&&dv!=null&&dv.Count>0)
 			{
 				// The top edge is excluded here, unlike the menu test, and X must fall strictly
 				// inside the column.

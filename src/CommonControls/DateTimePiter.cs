@@ -105,13 +105,13 @@ namespace DALROTIA.CommonControls
 			myDateTimePiter.Location=new System.Drawing.Point(
 				this.PointToScreen(this.Location).X-f.PointToScreen(this.Location).X,
 				this.PointToScreen(this.Location).Y-f.PointToScreen(this.Location).Y+this.Height);
-			// Keeps the calendar inside the form. It is pulled left when it would pass the right
-			// edge and moved up when it would pass the bottom.
+			// Keeps the calendar inside the form's client area. It is pulled left when it would pass
+			// the right edge and opens above the box when it would pass the bottom.
 			myDateTimePiter.Location=new System.Drawing.Point(
-				(myDateTimePiter.Location.X+myDateTimePiter.Width>f.Width)?
-				f.Width-myDateTimePiter.Width:myDateTimePiter.Location.X,
-				(myDateTimePiter.Location.Y+myDateTimePiter.Height>f.Height)?
-				myDateTimePiter.Location.Y-(myDateTimePiter.Height-this.Height):
+				(myDateTimePiter.Location.X+myDateTimePiter.Width>f.ClientSize.Width)?
+				f.ClientSize.Width-myDateTimePiter.Width:myDateTimePiter.Location.X,
+				(myDateTimePiter.Location.Y+myDateTimePiter.Height>f.ClientSize.Height)?
+				myDateTimePiter.Location.Y-myDateTimePiter.Height-this.Height:
 				myDateTimePiter.Location.Y);
 			DroppedDown=false;
 			myDateTimePiter.Visible=true;

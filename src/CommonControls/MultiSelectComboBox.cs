@@ -46,14 +46,11 @@ namespace DALROTIA.CommonControls
 		/// <summary>
 		/// 名称：MultiSelectComboBox()
 		/// 功能:  构造函数,组件初始化
-		/// 参数:  container 由工具箱拖来的组件container
 		/// 修改记录：
 		/// 1.增加右键弹出菜单的支持,MenuItems为菜单项(2004/7)
 		/// </summary>
-		public MultiSelectComboBox(IContainer container)
+		public MultiSelectComboBox()
 		{
-			// Adding to the designer container ties this control's disposal to that container.
-			container.Add(this);
 			InitializeComponent();
 			// Hiding or showing the list refreshes the summary text from the current checks.
 			myListView.VisibleChanged += new System.EventHandler(showText);
@@ -72,9 +69,13 @@ namespace DALROTIA.CommonControls
 			myDropDownWidth = this.Width; //缺省情形下的下拉式框的宽度为本身的宽度
 		}
 
-		public MultiSelectComboBox()
+		/// <summary>
+		/// 参数:  container 由工具箱拖来的组件container
+		/// </summary>
+		public MultiSelectComboBox(IContainer container):this()
 		{
-			InitializeComponent();
+			// Adding to the designer container ties this control's disposal to that container.
+			container.Add(this);
 		}
 
 		/// <summary>
@@ -131,8 +132,9 @@ namespace DALROTIA.CommonControls
 			set
 			{
 				// A null view is ignored. Any ListChanged on the assigned view rebuilds the list
-				// and clears the selection.
+				// and clears the selection; the previous view is no longer followed.
 				if (value == null) return;
+				myDataSource.ListChanged -= new System.ComponentModel.ListChangedEventHandler(DataViewListChanged);
 				myDataSource = value;
 				myDataSource.ListChanged += new System.ComponentModel.ListChangedEventHandler(DataViewListChanged);                         
 				AddDataToList();
@@ -263,7 +265,7 @@ namespace DALROTIA.CommonControls
 			get
 			{
 				System.Collections.ArrayList al = new ArrayList();
-				if (myDataSource == null)
+				if (myDataSource == null || myListView.Items.Count == 0)
 				{
 					return al;
 				}
@@ -423,15 +425,15 @@ namespace DALROTIA.CommonControls
 				// just below the box.
 				myListView.Location = new Point(this.PointToScreen(this.Location).X - this.FindForm().PointToScreen(this.Location).X, this.PointToScreen(this.Location).Y - this.FindForm().PointToScreen(this.Location).Y + this.Height);
 				// If the list would pass the form's right edge, it is shifted left so its right
-				// edge meets the form's Width.
-				if (myListView.Location.X + myListView.Width > this.FindForm().Width)
-					iLocX = this.FindForm().Width - myListView.Width;
+				// edge meets the form's client width.
+				if (myListView.Location.X + myListView.Width > this.FindForm().ClientSize.Width)
+					iLocX = this.FindForm().ClientSize.Width - myListView.Width;
 				else
 					iLocX = myListView.Location.X;
 				// If the list would pass the form's bottom, it opens above the box instead. For
-				// example, a box at Y 200 with height 22 and a list of 100 in a 300-high form
+				// example, a box at Y 200 with height 22 and a list of 100 in a 300-high client area
 				// gives 222 + 100 > 300, so Y = 222 - 100 - 22 = 100 and the list ends at 200.
-				if (myListView.Location.Y + myListView.Height > this.FindForm().Height)
+				if (myListView.Location.Y + myListView.Height > this.FindForm().ClientSize.Height)
 					iLocY = myListView.Location.Y - myListView.Height - this.Height;
 				else
 					iLocY = myListView.Location.Y;
@@ -469,6 +471,7 @@ namespace DALROTIA.CommonControls
 		private void myClick(object sender, System.EventArgs e)
 		{
 			if (!isBindDataCorrent) return;      //如果數據綁定不正確,則不允許做任何操作,解決無數據源時崩潰
+			if (!isDropDown) return;
 			myLabel.BackColor = System.Drawing.Color.LightGray;     //用戶已下拉過,收起下拉列表顯示
 			myLabel.ForeColor = System.Drawing.Color.Black;
 			myListView.Visible = false;
@@ -541,13 +544,15 @@ namespace DALROTIA.CommonControls
 		/// </summary>
 		private void AddDataToList()
 		{
-			// This does nothing until the data source, display member and value member are all
-			// set, so the setters can be assigned in any order.
-			if (myDataSource == null || myDisplayMember == null || myValueMember == null) return;
+			// This does nothing until the data source with its table, display member and value
+			// member are all set, so the setters can be assigned in any order. It also stops when a
+			// member names no column of the table.
+			if (myDataSource == null || myDataSource.Table == null || myDisplayMember == null || myValueMember == null) return;
 
 			//註意1.由於編碼和名稱的長度爲已知,爲獲得能容納編碼和名稱的最大長度,故以偽初始化為起點
 			//    2.為生成自適應列寬的列表框,故著重獲取編碼和名稱的最大長度
 			if (myDataSource.Table.Columns.Contains(myDisplayMember) == false || myDataSource.Table.Columns.Contains(myValueMember) == false) isBindDataCorrent = false; else isBindDataCorrent = true;     //主鍵獲取來了列也為正確的
+			if (!isBindDataCorrent) return;
 
 			if (myDataSource.Count > 0)
 			{
@@ -569,6 +574,7 @@ namespace DALROTIA.CommonControls
 						if (iCodeFieldLen < iCodeLen) iCodeFieldLen = iCodeLen;
 						if (iMCFieldLen < iMCLen) iMCFieldLen = iMCLen;
 					}
+					grap.Dispose();
 				}
 			}
 			myListView.Columns.Clear();
@@ -592,6 +598,7 @@ namespace DALROTIA.CommonControls
 					myDropDownWidth = iLen;
 				}
 			}
+			grapForWidth.Dispose();
 			myListView.Width = myDropDownWidth;
 			Text = "";                       //調用了DataBind方法，以前選擇的應該清空
 		}
@@ -646,6 +653,8 @@ namespace DALROTIA.CommonControls
 			{
 				myListView.Columns[0].Width = 20;                    //設置為保持不變
 			}
+			// Setting Sort rebuilt the list and cleared the summary text, so it is shown again.
+			showText(this, e);
 		}
 
 		/// <summary>
@@ -694,6 +703,8 @@ namespace DALROTIA.CommonControls
 			{
 				myListView.Columns[0].Width = 20;                    //設置為保持不變
 			}
+			// Setting Sort rebuilt the list and cleared the summary text, so it is shown again.
+			showText(this, e);
 		}
 
 		/// <summary>
@@ -765,11 +776,11 @@ namespace DALROTIA.CommonControls
 			if (myListView == null || !myListView.Visible) return;
 			int iLocX = 0, iLocY = 0;                                 //保存根據結果重新計算出來的X和Y
 			myListView.Location = new Point(this.PointToScreen(this.Location).X - this.FindForm().PointToScreen(this.Location).X, this.PointToScreen(this.Location).Y - this.FindForm().PointToScreen(this.Location).Y + this.Height);
-			if (myListView.Location.X + myListView.Width > this.FindForm().Width)
-				iLocX = this.FindForm().Width - myListView.Width;
+			if (myListView.Location.X + myListView.Width > this.FindForm().ClientSize.Width)
+				iLocX = this.FindForm().ClientSize.Width - myListView.Width;
 			else
 				iLocX = myListView.Location.X;
-			if (myListView.Location.Y + myListView.Height > this.FindForm().Height)
+			if (myListView.Location.Y + myListView.Height > this.FindForm().ClientSize.Height)
 				iLocY = myListView.Location.Y - myListView.Height - this.Height;
 			else
 				iLocY = myListView.Location.Y;

@@ -26,6 +26,10 @@ namespace DALROTIA.CommonControls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                tmrBarJD.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -44,8 +44,8 @@ namespace DALROTIA.CommonControls
 		}
 		bool _isControl;
 		/// <summary>
-		/// _isControl tracks Ctrl between KeyDown and KeyUp; it clears only when a KeyUp arrives
-		/// with Ctrl still reported.
+		/// _isControl tracks Ctrl between KeyDown and KeyUp; it clears when a KeyUp arrives with
+		/// Ctrl still reported, or when Ctrl itself is released.
 		/// </summary>
 		private void TextBoxChinese_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
@@ -57,7 +57,7 @@ namespace DALROTIA.CommonControls
 
 		private void TextBoxChinese_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if(e.Control)
+			if(e.Control||e.KeyCode==Keys.ControlKey)
 			{
 				_isControl = false;
 			}

@@ -74,8 +74,8 @@ namespace DALROTIA.CommonControls
 
 				
 				// Handled on KeyDown does not stop KeyPress, so this check does not affect
-				// character input.
-				if(e.KeyValue<30||i>39||e.Control)
+				// character input. Space, the paging keys, Home, End, the arrows and Delete pass.
+				if((e.KeyValue<30||i>40||e.Control)&&e.KeyCode!=Keys.Delete)
 					e.Handled = true;
 			}
 			else
@@ -87,6 +87,7 @@ namespace DALROTIA.CommonControls
 
 		protected override void OnLostFocus(EventArgs e)
 		{
+			base.OnLostFocus(e);
 			if(this.Text=="")
 				return;
 			try

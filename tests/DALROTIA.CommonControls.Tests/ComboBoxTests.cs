@@ -70,6 +70,11 @@ namespace DALROTIA.CommonControls.Tests
 				Assert.Empty(combo.Items);
 				Assert.Null(combo.SelectedValue);
 			}
+
+			DataTable withDeleted = Ui.FruitTable();
+			withDeleted.AcceptChanges();
+			withDeleted.Rows[3].Delete();
+			Assert.Equal(3, BoundNotInput(withDeleted).Items.Count);
 		}
 
 		[Fact]
@@ -98,8 +103,9 @@ namespace DALROTIA.CommonControls.Tests
 		[Fact]
 		public void ComboBoxInputSelectsByRowAndWidensItsDropDownToTheWidestItem()
 		{
+			DataTable table = Ui.FruitTable();
 			ComboBoxInput combo = new ComboBoxInput();
-			combo.DataSource = Ui.FruitTable();
+			combo.DataSource = table;
 			combo.DisplayMember = "name";
 			combo.ValueMember = "code";
 			using(Ui.Show(combo))
@@ -111,6 +117,10 @@ namespace DALROTIA.CommonControls.Tests
 				Ui.Call(combo, "OnDropDown", EventArgs.Empty);
 				float widest = combo.CreateGraphics().MeasureString("Durian, a fruit with a long name", combo.Font).Width;
 				Assert.True(combo.DropDownWidth >= (int)widest);
+
+				combo.DataSource = null;
+				table.DefaultView.RowFilter = "code = '01'";
+				Assert.Empty(combo.Items);
 			}
 		}
 
@@ -124,14 +134,19 @@ namespace DALROTIA.CommonControls.Tests
 			TextBox next = new TextBox();
 			using(Form form = Ui.Show(combo, next))
 			{
+				form.Location = new System.Drawing.Point(200, 150);
+				Application.DoEvents();
+				System.Drawing.Point shownAt = System.Drawing.Point.Empty;
 				Ui.WhenModal(delegate(Form popup)
 				{
+					shownAt = popup.Location;
 					TextBox search = ((Combind_Form)popup).textBox1;
 					search.Text = "Ban";
 					Ui.KeyDown(search, Keys.Return);
 				});
 				combo.Focus();
 				Ui.KeyDown(combo, Keys.F9);
+				Assert.Equal(combo.PointToScreen(new System.Drawing.Point(0, combo.Height)), shownAt);
 				Assert.Equal("02", combo.SelectedValue);
 				Assert.Equal("Banana", combo.Text);
 
@@ -157,6 +172,10 @@ namespace DALROTIA.CommonControls.Tests
 				Assert.Equal("10", Assert.Single(view.Cast<DataRowView>())["code"]);
 
 				ListBox list = (ListBox)Ui.Field(popup, "listBox1");
+				Ui.Call(list, "OnDoubleClick", EventArgs.Empty);
+				Assert.Equal("", popup.SelectedValue);
+				Assert.True(popup.Visible);
+
 				Ui.KeyDown(popup.textBox1, Keys.Down);
 				Ui.KeyDown(list, Keys.Return);
 				Assert.Equal("10", popup.SelectedValue);

@@ -62,6 +62,9 @@ namespace DALROTIA.CommonControls.Tests
 				Press(grid, MouseButtons.Left, 2, 1);
 				Assert.Equal(false, table.Rows[2]["checked"]);
 				Assert.Equal(true, table.Rows[0]["checked"]);
+
+				table.Rows.Clear();
+				Ui.Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 100, 60, 0));
 			}
 		}
 

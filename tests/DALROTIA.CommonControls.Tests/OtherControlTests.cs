@@ -76,7 +76,11 @@ namespace DALROTIA.CommonControls.Tests
 		[Fact]
 		public void MultiSelectComboBoxOpensAndClosesWithItsArrowAndStaysOpenWhileTheListHasTheFocus()
 		{
-			MultiSelectComboBox multi = BoundMultiSelect(new DataView(Ui.FruitTable()));
+			// Made as the forms designer makes it, with the members set before the source.
+			MultiSelectComboBox multi = new MultiSelectComboBox();
+			multi.NewDisplayMember = "name";
+			multi.NewValueMember = "code";
+			multi.NewDataSource = new DataView(Ui.FruitTable());
 			TextBox other = new TextBox();
 			int raised = 0;
 			multi.ValueChanged += delegate { raised++; };
@@ -103,6 +107,10 @@ namespace DALROTIA.CommonControls.Tests
 				list.Focus();
 				other.Focus();
 				Application.DoEvents();
+				Assert.False(list.Visible);
+
+				multi.NewValueMember = "nosuch";
+				Ui.Call(arrow, "OnClick", EventArgs.Empty);
 				Assert.False(list.Visible);
 			}
 		}

@@ -43,6 +43,12 @@ namespace DALROTIA.CommonControls.Tests
 			paste = new KeyPressEventArgs('\u0016');
 			Ui.Call(box, "OnKeyPress", paste);
 			Assert.True(paste.Handled);
+
+			Ui.KeyDown(box, Keys.ControlKey | Keys.Control);
+			Ui.Call(box, "OnKeyUp", new KeyEventArgs(Keys.ControlKey));
+			box.Text = "";
+			Ui.Type(box, "a");
+			Assert.Equal("", box.Text);
 		}
 
 		[Fact]
@@ -72,6 +78,13 @@ namespace DALROTIA.CommonControls.Tests
 			box.SelectionStart = 1;
 			Ui.Type(box, "-");
 			Assert.Equal("5", box.Text);
+
+			foreach(Keys key in new[] { Keys.Delete, Keys.Down })
+			{
+				KeyEventArgs e = new KeyEventArgs(key);
+				Ui.Call(box, "OnKeyDown", e);
+				Assert.False(e.Handled);
+			}
 		}
 
 		[Fact]

@@ -78,9 +78,9 @@ namespace DALROTIA.CommonControls.NewControl
 
             //定义窗体打开位置
             Combind_Form combwindow = new Combind_Form(dv);
-            // Screen position of this control minus that of the form gives an offset relative to
-            // the form, shifted down by Height so the dialog opens just below the box.
-            System.Drawing.Point location = new System.Drawing.Point(this.PointToScreen(this.Location).X - this.FindForm().PointToScreen(this.Location).X, this.PointToScreen(this.Location).Y - this.FindForm().PointToScreen(this.Location).Y + this.Height);
+            // The screen position of this control's bottom-left corner, so the dialog opens just
+            // below the box.
+            System.Drawing.Point location = this.PointToScreen(new System.Drawing.Point(0, this.Height));
             
             combwindow.Location = location;
             combwindow.myWidth = DropDownWidth;
