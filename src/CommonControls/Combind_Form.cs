@@ -131,7 +131,7 @@ namespace DALROTIA.CommonControls
         }
         private void listBox1_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 13 && listBox1.SelectedIndex != -1) //Return Key
+            if (e.KeyCode == Keys.Enter && listBox1.SelectedIndex != -1)
             {
                 // List index equals view row index because the list is always rebuilt from the
                 // same filtered view. With no entry selected, Enter picks nothing.
@@ -151,14 +151,14 @@ namespace DALROTIA.CommonControls
         }
         private void textBox1_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 40) //Down Key
+            if (e.KeyCode == Keys.Down)
             {
                 if (listBox1.Items.Count < 1) return;
                 listBox1.Focus();
                 listBox1.SelectedIndex = 0;
             }
             // Enter in the text box picks a row only when exactly one row passes the filter.
-            if (e.KeyValue == 13 && mydv.Count == 1 ) //Return Key
+            if (e.KeyCode == Keys.Enter && mydv.Count == 1 )
             {
                 SelectedValue = mydv[0][valuemember].ToString();
                 this.Close();

@@ -318,7 +318,7 @@ namespace DALROTIA.CommonControls
 
         private void TextBox_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 13)
+            if (e.KeyCode == Keys.Enter)
             {
                 // Enter on an empty code opens the list instead of being passed on. Every other
                 // key, and Enter with a code, goes to KeyDown subscribers.

@@ -663,10 +663,9 @@ namespace DALROTIA.CommonControls
 		//Delete键删除记录
 		private void DeleteKey_KeyDown(object sender, KeyEventArgs e)
 		{
-			switch (e.KeyValue)
+			switch (e.KeyCode)
 			{
-				// 46 is the key value of the Delete key.
-				case 46:
+				case Keys.Delete:
 					DeleteData();
 					break;
 				default:

@@ -21,12 +21,11 @@ namespace DALROTIA.CommonControls
 			// While Ctrl is held, key presses pass through untouched.
 			if(!_isControl)
 			{
-				int i = (int)e.KeyChar;
 				// Everything is blocked by default and only backspace or a letter outside A–Z and
 				// a–z is let through, so Latin letters, digits and punctuation are rejected.
 				e.Handled = true;
 				
-				if(i == 8)
+				if(e.KeyChar == 8)
 				{
 					e.Handled = false;
 					return;

@@ -35,19 +35,18 @@ namespace DALROTIA.CommonControls
 		{
 			if(!isControl)
 			{
-				int i = (int)e.KeyChar;
-				if( i == 8 )
+				if( e.KeyChar == 8 )
 				{// back space
 					return;
 				}//BackSpace   
 
 				// A non-digit is blocked, except a minus sign typed into an empty box.
-				if(!(e.KeyChar>=Char.Parse("0")
-					&&e.KeyChar<=Char.Parse("9")))
+				if(!(e.KeyChar>='0'
+					&&e.KeyChar<='9'))
 				{
 					if(this.Text.Length==0)
 					{
-						if(e.KeyChar==Char.Parse("-"))
+						if(e.KeyChar=='-')
 						{
 							return;
 						}
@@ -66,8 +65,7 @@ namespace DALROTIA.CommonControls
 		{
 			if(!e.Control)
 			{
-				int i = (int)e.KeyValue;
-				if( i == 8 )
+				if( e.KeyCode == Keys.Back )
 				{
 					return;
 				}//BackSpace
@@ -75,7 +73,7 @@ namespace DALROTIA.CommonControls
 				
 				// Handled on KeyDown does not stop KeyPress, so this check does not affect
 				// character input. Space, the paging keys, Home, End, the arrows and Delete pass.
-				if((e.KeyValue<30||i>40||e.Control)&&e.KeyCode!=Keys.Delete)
+				if((e.KeyValue<30||e.KeyCode>Keys.Down||e.Control)&&e.KeyCode!=Keys.Delete)
 					e.Handled = true;
 			}
 			else

@@ -11,13 +11,12 @@ namespace DALROTIA.CommonControls.NewControl
     {
         public NewCombBoxInput()
         {
-            // The key value is compared with ShowFormKeyValue on every key press; 120 is the
-            // default and the doc comment gives it as F9.
+            // The key value is compared with ShowFormKeyValue on every key press; F9 is the default.
             this.KeyDown += new KeyEventHandler(Combox_KeyDown);//为自定义的组合框添加按键事件
         }
 
         //记录启用窗口的资料
-        private int showformkeyvalue = 120;
+        private int showformkeyvalue = (int)Keys.F9;
         /// <summary>
         /// 获取或设置打开窗体的快捷键
         /// 默认为F9
@@ -38,7 +37,7 @@ namespace DALROTIA.CommonControls.NewControl
             }
 
             //如果按回车则模行按下TAB键
-            if (e.KeyValue == 13)
+            if (e.KeyCode == Keys.Enter)
             {
                 // Enter moves focus on like Tab. A Tab sent by SendKeys is not handled as a dialog
                 // key under Mono, so the next control is selected directly.
