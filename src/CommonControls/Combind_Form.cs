@@ -72,21 +72,21 @@ namespace DALROTIA.CommonControls
             this.listBox1.Size = new System.Drawing.Size(216, 218);
             this.listBox1.TabIndex = 1;
             // 
-            // Form2
+            // Combind_Form
             // 
             this.AutoScaleBaseSize = new System.Drawing.Size(6, 14);
             this.ClientSize = new System.Drawing.Size(216, 232);
             this.Controls.Add(this.listBox1);
             this.Controls.Add(this.textBox1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
-            this.Name = "Form2";
+            this.Name = "Combind_Form";
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Text = "Form2";
-            this.Load += new System.EventHandler(this.Form2_Load);
+            this.Load += new System.EventHandler(this.Combind_Form_Load);
             this.ResumeLayout(false);
 
         }
-		private void Form2_Load(object sender, System.EventArgs e)
+		private void Combind_Form_Load(object sender, System.EventArgs e)
 		{
             // A red background with a red TransparencyKey makes any part of the form not covered
             // by a control see-through.

@@ -26,7 +26,7 @@ namespace DALROTIA.CommonControls
 		{
             InitializeComponent();
 			this.DropDownStyle = ComboBoxStyle.DropDown;
-			this.SelectedIndexChanged += new EventHandler(ComboBoxNotInput_SelectedIndexChanged);
+			this.SelectedIndexChanged += new EventHandler(ComboBoxInput_SelectedIndexChanged);
 			this.DropDown += new EventHandler(ComboBoxInput_DropDown);
         }
         #region DataBind
@@ -193,7 +193,7 @@ namespace DALROTIA.CommonControls
         }
 
         // 激发SelectedValueChanged事件
-        private void ComboBoxNotInput_SelectedIndexChanged(object sender, System.EventArgs e)
+        private void ComboBoxInput_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             if (this.SelectedIndex != -1)
             {
@@ -214,13 +214,13 @@ namespace DALROTIA.CommonControls
         {
             Graphics mygraph = this.CreateGraphics();
             // Reserve room for the scroll bar only when the items exceed MaxDropDownItems.
-            int MaxX = (this.Items.Count > this.MaxDropDownItems ? SystemInformation.VerticalScrollBarWidth : 0);
+            int scrollBarWidth = (this.Items.Count > this.MaxDropDownItems ? SystemInformation.VerticalScrollBarWidth : 0);
             int itemX;
             
             int ddWidth = this.DropDownWidth;
             foreach (object obj in this.Items)
             {
-                itemX = (int)mygraph.MeasureString(obj.ToString(), this.Font).Width + MaxX;
+                itemX = (int)mygraph.MeasureString(obj.ToString(), this.Font).Width + scrollBarWidth;
                 // The width only grows to fit the widest item in the current font; it never
                 // shrinks.
                 if (ddWidth < itemX) ddWidth = itemX;

@@ -198,23 +198,23 @@ namespace DALROTIA.CommonControls
 							Graphics g = ((System.Windows.Forms.DataGrid)sender).CreateGraphics();
 							for(int i=0;i<newTable.Columns.Count;i++)
 							{
-								DataGridColumnStyle boolCol;
+								DataGridColumnStyle columnStyle;
 								if(newTable.Columns[i].DataType.Equals(System.Type.GetType("System.Boolean")))
 								{
-									boolCol = new DataGridBoolColumn();
-									boolCol.Width=g.MeasureString(newTable.Columns[i].ColumnName,this.Font).Width>40
+									columnStyle = new DataGridBoolColumn();
+									columnStyle.Width=g.MeasureString(newTable.Columns[i].ColumnName,this.Font).Width>40
 										?(int)g.MeasureString(newTable.Columns[i].ColumnName,this.Font).Width:40;
 								}
 								else
 								{
-									boolCol = new DataGridTextBoxColumn();
-									boolCol.Width=g.MeasureString(newTable.Columns[i].ColumnName,this.Font).Width>75
+									columnStyle = new DataGridTextBoxColumn();
+									columnStyle.Width=g.MeasureString(newTable.Columns[i].ColumnName,this.Font).Width>75
 										?(int)g.MeasureString(newTable.Columns[i].ColumnName,this.Font).Width:75;
 								}
-								boolCol.MappingName = newTable.Columns[i].ColumnName;
-								boolCol.HeaderText = newTable.Columns[i].ColumnName;
+								columnStyle.MappingName = newTable.Columns[i].ColumnName;
+								columnStyle.HeaderText = newTable.Columns[i].ColumnName;
 								
-								newGridTable.GridColumnStyles.Add(boolCol);
+								newGridTable.GridColumnStyles.Add(columnStyle);
 							}
 							g.Dispose();
 							// The grid is set here so that the copy loop at the end can read
@@ -232,22 +232,22 @@ namespace DALROTIA.CommonControls
 								Graphics g1 = ((System.Windows.Forms.DataGrid)sender).CreateGraphics();
 								for(int i=0;i<newTable1.Columns.Count;i++)
 								{
-									DataGridColumnStyle boolCol;
+									DataGridColumnStyle columnStyle;
 									if(newTable1.Columns[i].DataType.Equals(System.Type.GetType("System.Boolean")))
 									{
-										boolCol = new DataGridBoolColumn();
-										boolCol.Width=g1.MeasureString(newTable1.Columns[i].ColumnName,this.Font).Width>40
+										columnStyle = new DataGridBoolColumn();
+										columnStyle.Width=g1.MeasureString(newTable1.Columns[i].ColumnName,this.Font).Width>40
 											?(int)g1.MeasureString(newTable1.Columns[i].ColumnName,this.Font).Width:40;
 									}
 									else
 									{
-										boolCol = new DataGridTextBoxColumn();
-										boolCol.Width=g1.MeasureString(newTable1.Columns[i].ColumnName,this.Font).Width>75
+										columnStyle = new DataGridTextBoxColumn();
+										columnStyle.Width=g1.MeasureString(newTable1.Columns[i].ColumnName,this.Font).Width>75
 											?(int)g1.MeasureString(newTable1.Columns[i].ColumnName,this.Font).Width:75;
 									}
-									boolCol.MappingName = newTable1.Columns[i].ColumnName;
-									boolCol.HeaderText = newTable1.Columns[i].ColumnName;
-									newGridTable.GridColumnStyles.Add(boolCol);
+									columnStyle.MappingName = newTable1.Columns[i].ColumnName;
+									columnStyle.HeaderText = newTable1.Columns[i].ColumnName;
+									newGridTable.GridColumnStyles.Add(columnStyle);
 								}
 								g1.Dispose();
 								newGridTable.DataGrid = this;
@@ -264,22 +264,22 @@ namespace DALROTIA.CommonControls
 								Graphics g2 = ((System.Windows.Forms.DataGrid)sender).CreateGraphics();
 								for(int i=0;i<newTable2.Columns.Count;i++)
 								{
-									DataGridColumnStyle boolCol;
+									DataGridColumnStyle columnStyle;
 									if(newTable2.Columns[i].DataType.Equals(System.Type.GetType("System.Boolean")))
 									{
-										boolCol = new DataGridBoolColumn();
-										boolCol.Width=g2.MeasureString(newTable2.Columns[i].ColumnName,this.Font).Width>40
+										columnStyle = new DataGridBoolColumn();
+										columnStyle.Width=g2.MeasureString(newTable2.Columns[i].ColumnName,this.Font).Width>40
 											?(int)g2.MeasureString(newTable2.Columns[i].ColumnName,this.Font).Width:40;
 									}
 									else
 									{
-										boolCol = new DataGridTextBoxColumn();
-										boolCol.Width=g2.MeasureString(newTable2.Columns[i].ColumnName,this.Font).Width>75
+										columnStyle = new DataGridTextBoxColumn();
+										columnStyle.Width=g2.MeasureString(newTable2.Columns[i].ColumnName,this.Font).Width>75
 											?(int)g2.MeasureString(newTable2.Columns[i].ColumnName,this.Font).Width:75;
 									}
-									boolCol.MappingName = newTable2.Columns[i].ColumnName;
-									boolCol.HeaderText = newTable2.Columns[i].ColumnName;
-									newGridTable.GridColumnStyles.Add(boolCol);
+									columnStyle.MappingName = newTable2.Columns[i].ColumnName;
+									columnStyle.HeaderText = newTable2.Columns[i].ColumnName;
+									newGridTable.GridColumnStyles.Add(columnStyle);
 								}
 								g2.Dispose();
 								newGridTable.DataGrid = this;

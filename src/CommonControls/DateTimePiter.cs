@@ -22,7 +22,7 @@ namespace DALROTIA.CommonControls
 		/// The calendar is added to the form, not to this control, so it can extend beyond the
 		/// combo box's bounds.
 		/// </summary>
-		private System.Windows.Forms.MonthCalendar myDateTimePiter = new System.Windows.Forms.MonthCalendar();
+		private System.Windows.Forms.MonthCalendar myMonthCalendar = new System.Windows.Forms.MonthCalendar();
 		public delegate void ValueChangedEventHandler(object sender, System.EventArgs e);
 		public event ValueChangedEventHandler ValueChanged;
 		
@@ -38,9 +38,9 @@ namespace DALROTIA.CommonControls
 			this.TextChanged+= new System.EventHandler(this.DateTimePiter_TextChanged);
 			this.MouseDown+= new System.Windows.Forms.MouseEventHandler(this.DateTimePiter_MouseDown);
 			this.Click+= new System.EventHandler(this.DateTimePiter_Click);
-			this.myDateTimePiter.DateSelected+= new DateRangeEventHandler(this.myDateTimePiter_DateSelected);
-			this.myDateTimePiter.Leave+= new System.EventHandler(this.myDateTimePiter_Leave);
-			this.Leave+=new EventHandler(MyBase_Leave);
+			this.myMonthCalendar.DateSelected+= new DateRangeEventHandler(this.myMonthCalendar_DateSelected);
+			this.myMonthCalendar.Leave+= new System.EventHandler(this.myMonthCalendar_Leave);
+			this.Leave+=new EventHandler(DateTimePiter_Leave);
 		}
 		/// <summary>
 		/// 构造带容器的组件
@@ -101,47 +101,47 @@ namespace DALROTIA.CommonControls
 		
 			System.Windows.Forms.Form f=this.FindForm();
 			//如果是在panel中，得到panel,再得到form
-			f.Controls.Add(myDateTimePiter);
-			myDateTimePiter.Location=new System.Drawing.Point(
+			f.Controls.Add(myMonthCalendar);
+			myMonthCalendar.Location=new System.Drawing.Point(
 				this.PointToScreen(this.Location).X-f.PointToScreen(this.Location).X,
 				this.PointToScreen(this.Location).Y-f.PointToScreen(this.Location).Y+this.Height);
 			// Keeps the calendar inside the form's client area. It is pulled left when it would pass
 			// the right edge and opens above the box when it would pass the bottom.
-			myDateTimePiter.Location=new System.Drawing.Point(
-				(myDateTimePiter.Location.X+myDateTimePiter.Width>f.ClientSize.Width)?
-				f.ClientSize.Width-myDateTimePiter.Width:myDateTimePiter.Location.X,
-				(myDateTimePiter.Location.Y+myDateTimePiter.Height>f.ClientSize.Height)?
-				myDateTimePiter.Location.Y-myDateTimePiter.Height-this.Height:
-				myDateTimePiter.Location.Y);
+			myMonthCalendar.Location=new System.Drawing.Point(
+				(myMonthCalendar.Location.X+myMonthCalendar.Width>f.ClientSize.Width)?
+				f.ClientSize.Width-myMonthCalendar.Width:myMonthCalendar.Location.X,
+				(myMonthCalendar.Location.Y+myMonthCalendar.Height>f.ClientSize.Height)?
+				myMonthCalendar.Location.Y-myMonthCalendar.Height-this.Height:
+				myMonthCalendar.Location.Y);
 			DroppedDown=false;
-			myDateTimePiter.Visible=true;
-			myDateTimePiter.BringToFront();
-			myDateTimePiter.Focus();
-			myDateTimePiter.Show();
+			myMonthCalendar.Visible=true;
+			myMonthCalendar.BringToFront();
+			myMonthCalendar.Focus();
+			myMonthCalendar.Show();
 		}
 		/// <summary>
 		/// The sender passed to ValueChanged here is the calendar, not this control.
 		/// </summary>
-		private void myDateTimePiter_DateSelected(object sender, System.Windows.Forms.DateRangeEventArgs e)
+		private void myMonthCalendar_DateSelected(object sender, System.Windows.Forms.DateRangeEventArgs e)
 		{
 			currentTime = e.Start;
 			Text=e.Start.ToString("yyyy\\/MM\\/dd");
 			
-			myDateTimePiter.Visible=false;
+			myMonthCalendar.Visible=false;
 			if(ValueChanged!=null)
 				ValueChanged(sender, e);
 		}
 		//当从日期编辑器失去焦点的时候，让日期编辑器隐藏，如果没有这一句，日期编辑器不会消失
-		private void myDateTimePiter_Leave(object sender,System.EventArgs e)
+		private void myMonthCalendar_Leave(object sender,System.EventArgs e)
 		{
-			if(myDateTimePiter!=null)
-				myDateTimePiter.Visible=false;
+			if(myMonthCalendar!=null)
+				myMonthCalendar.Visible=false;
 		}
 		/// <summary>
 		/// Empty text reverts to the last accepted date. Text that cannot be parsed, or a date
 		/// before the lower bound, shows a warning, restores the text and keeps focus here.
 		/// </summary>
-		private void MyBase_Leave(object sender,System.EventArgs e)
+		private void DateTimePiter_Leave(object sender,System.EventArgs e)
 		{
 			try
 			{
@@ -207,16 +207,16 @@ namespace DALROTIA.CommonControls
 			}
 
 
-			//test有效性，如果可以解析，则将myDateTimePiter的日期设为text的内容
+			//test有效性，如果可以解析，则将myMonthCalendar的日期设为text的内容
 			try
 			{
 				// Every edit that parses syncs the calendar and raises ValueChanged, so the event
 				// can fire on each keystroke. Parse failures are ignored until Leave.
-				DateTime aa = this.ParseText();
-				if (aa > new DateTime(1899,12,31) && aa < DateTime.MaxValue)
+				DateTime dt = this.ParseText();
+				if (dt > new DateTime(1899,12,31) && dt < DateTime.MaxValue)
 				{
-					this.myDateTimePiter.SetDate(aa);
-					currentTime = aa;
+					this.myMonthCalendar.SetDate(dt);
+					currentTime = dt;
 					if(ValueChanged!=null)
 						ValueChanged(sender, e);
 				}
@@ -258,8 +258,8 @@ namespace DALROTIA.CommonControls
 					components.Dispose();
 			}
 			// Dispose the calendar drop down if required
-			if (myDateTimePiter != null)
-				myDateTimePiter.Dispose();
+			if (myMonthCalendar != null)
+				myMonthCalendar.Dispose();
 			base.Dispose(disposing);
 		}
 		//组件设计器生成的代码

@@ -92,8 +92,8 @@ namespace DALROTIA.CommonControls
                                                                            this.panProgress});
             this.Name = "NewProgressBar";
             this.Size = new System.Drawing.Size(288, 40);
-            this.Resize += new System.EventHandler(this.myCtrl_Resize);
-            this.Load += new System.EventHandler(this.myCtrl_Load);
+            this.Resize += new System.EventHandler(this.NewProgressBar_Resize);
+            this.Load += new System.EventHandler(this.NewProgressBar_Load);
             ((System.ComponentModel.ISupportInitialize)(this.tmrBarJD)).EndInit();
             this.panProgress.ResumeLayout(false);
             this.ResumeLayout(false);
@@ -119,7 +119,7 @@ namespace DALROTIA.CommonControls
             barJD.Value++;  //设置进度条的长度
         }
         
-        private void myCtrl_Load(object sender, System.EventArgs e)
+        private void NewProgressBar_Load(object sender, System.EventArgs e)
         {
             // The timer is enabled at design time but stopped on Load, so the bar only animates
             // once a caller starts tmrBarJD.
@@ -132,7 +132,7 @@ namespace DALROTIA.CommonControls
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void myCtrl_Resize(object sender, System.EventArgs e)
+        private void NewProgressBar_Resize(object sender, System.EventArgs e)
         {
             // Any resize snaps back to 295 × 40, so the size cannot be changed by the layout or
             // the designer.

@@ -12,7 +12,7 @@ namespace DALROTIA.CommonControls.NewControl
         public NewCombBoxInput()
         {
             // The key value is compared with ShowFormKeyValue on every key press; F9 is the default.
-            this.KeyDown += new KeyEventHandler(Combox_KeyDown);//为自定义的组合框添加按键事件
+            this.KeyDown += new KeyEventHandler(NewCombBoxInput_KeyDown);//为自定义的组合框添加按键事件
         }
 
         //记录启用窗口的资料
@@ -28,7 +28,7 @@ namespace DALROTIA.CommonControls.NewControl
         }
         
         //自定义组合框的按键事件方法
-        private void Combox_KeyDown(object sender, KeyEventArgs e)
+        private void NewCombBoxInput_KeyDown(object sender, KeyEventArgs e)
         {
             //判断输入的是否为启动选项窗体
             if (e.KeyValue == showformkeyvalue)
