@@ -172,7 +172,7 @@ namespace DALROTIA.CommonControls
         }
 		private void textBox1_TextChanged(object sender, System.EventArgs e)
 		{
-            string filterText = EscapeLikeValue(textBox1.Text.ToString());
+            string filterText = EscapeLikeValue(textBox1.Text);
             // Rows whose display member contains the typed text are listed first. Only when none
             // match are rows listed whose value member starts with the text.
             mydv.RowFilter = displaymember + " like '%" + filterText + "%' or " + displaymember + " like '%" + filterText + "%'";                

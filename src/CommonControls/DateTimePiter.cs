@@ -145,8 +145,7 @@ namespace DALROTIA.CommonControls
 		{
 			try
 			{
-				string strTemp = this.Text;
-				if (strTemp != "")
+				if (this.Text != "")
 				{
 					DateTime dt = this.ParseText();
 					if (dt < new DateTime(1899,12,31) || dt > DateTime.MaxValue)

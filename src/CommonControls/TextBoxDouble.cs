@@ -50,11 +50,10 @@ namespace DALROTIA.CommonControls
 		
 		protected override string GetRegexString()
 		{
-			string regexString = REGEX_STRING;
 			// F becomes ForwardDotLength − 1 because a leading [1-9] already takes one digit; with
 			// 5 and 2 the pattern allows "12345.67" but not "123456". The 1000 defaults make both
 			// limits effectively open.
-			return regexString.Replace("F",(_forwardDotLength-1).ToString()).Replace("B",_behindDotLength.ToString());
+			return REGEX_STRING.Replace("F",(_forwardDotLength-1).ToString()).Replace("B",_behindDotLength.ToString());
 		}
 		
 		protected override void OnValidating(System.ComponentModel.CancelEventArgs e)

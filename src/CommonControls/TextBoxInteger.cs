@@ -20,7 +20,7 @@ namespace DALROTIA.CommonControls
 		public TextBoxInteger()
 		{
 			InitializeComponent();
-			maxVal = (decimal)Int32.MaxValue;
+			maxVal = Int32.MaxValue;
 
 			this.KeyDown +=new KeyEventHandler(TextBoxInteger_KeyDown);
 			this.KeyPress +=new KeyPressEventHandler(TextBoxInteger_KeyPress);

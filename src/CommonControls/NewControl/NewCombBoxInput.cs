@@ -59,21 +59,13 @@ namespace DALROTIA.CommonControls.NewControl
         private void showdialog()
         {
             //初始化数据资料
-            DataView dv = new DataView();
             // DataSource must already be a DataView; any other binding makes this cast throw
             // before the dialog opens.
-            dv = (DataView)this.DataSource;
+            DataView dv = (DataView)this.DataSource;
 
             // A filter of "like '%'" matches every row, so the dialog starts with the full list;
             // it is set again after the dialog closes so the bound list is left unfiltered.
             dv.RowFilter = DisplayMember + " like '%'";
-
-            //定义用来装你需要声明的数据
-            System.Collections.ArrayList arr = new System.Collections.ArrayList();
-            for (int i = 0; i < dv.Count; i++)
-            {
-                arr.Add(dv[i][DisplayMember].ToString());
-            }
 
             //定义窗体打开位置
             Combind_Form combwindow = new Combind_Form(dv);
