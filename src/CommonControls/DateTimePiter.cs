@@ -62,12 +62,12 @@ namespace DALROTIA.CommonControls
 		/// </summary>
 		public DateTime Value
 		{
-			get { return currentTime; }		//赋给_currentTime,_currentTime是field
+			get { return currentTime; }		//赋给currentTime,currentTime是field
 			set 
 			{
 				currentTime = value;
 				Text=currentTime.ToString("yyyy\\/MM\\/dd");
-			}		//_currentTime是field被赋的值
+			}		//currentTime是field被赋的值
 		}
 		
 		public string CustomFormat
@@ -166,9 +166,6 @@ namespace DALROTIA.CommonControls
 				this.Focus();
 			}
 		}
-		//到此结束了第一步，实现了日期选择的功能
-		//------------------------------------------------------------------------------
-		//第二步，实现输入功能
 		private void DateTimePiter_TextChanged(object sender, System.EventArgs e)
 		{
 			// Only the last character is checked, so a typed non-digit such as '/' is dropped.
